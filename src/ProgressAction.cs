@@ -1,0 +1,11 @@
+/*
+ * Which progress bar a progress report is for.
+ */
+namespace InstallerWPFUI
+{
+    public enum ProgressAction
+    {
+        Install,
+        Download
+    }
+}
