@@ -53,7 +53,7 @@ namespace InstallerWPFUI
 
             bool isRegistered = dxProducts.Any(p => p.IsRegistered != null && (bool)p.IsRegistered);
 
-            List<ItemEmpty> productItemsBase = sortedProducts.ConvertAll(product =>
+            List<ItemEmpty> productItemsBase = sortedProducts.ConvertAll<ItemEmpty>(product =>
             {
                 // An item is selectable only if it is neither phantom nor disabled, and, when
                 // modifying is not allowed, only if it is not installed yet.

@@ -8,5 +8,6 @@ namespace InstallerWPFUI {
 		bool HasTrialAndRegistered { get; }
 
 		void SetProducts(ProductItemView[] productItems);
+		event ProductsSetAcceptedEventHandler OnProductsSetAccepted;
 	}
 }

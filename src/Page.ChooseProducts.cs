@@ -195,6 +195,11 @@ namespace InstallerWPFUI {
 		public ProductItemViewBase FindAdvancedOptionProduct(string name) {
 			return Products.Where(p => p is AdvancedOptionItemView).Where(p => ((AdvancedOptionItemView)p).Name == name).FirstOrDefault() as AdvancedOptionItemView;
 		}
+		public void SetProducts(ProductItemView[] productItems) {
+			Products.Clear();
+			foreach(var productItem in productItems)
+				Products.Add(productItem);
+		}
 		public bool IsCheckedRegistered {
 			get { return isCheckedRegistered; }
 			set {
