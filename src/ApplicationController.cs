@@ -554,7 +554,7 @@ namespace InstallerWPFUI {
         /// </summary>
         protected virtual void ProcessStart(string command) {
             try {
-                System.Diagnostics.Process.Start(command);
+                System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(command) { UseShellExecute = true });
             }
             catch { }
         }

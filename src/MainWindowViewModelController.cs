@@ -126,6 +126,7 @@ namespace InstallerWPFUI {
             }
             if(MainWindowViewModel.IsModalPageVisible && CurrentModalPageEscapeAction == ModalPageEscapeAction.Exit) {
                 Close(this, null);
+                return;
             }
             ViewFrontPage(GetViewModelConfirmExit(), ModalPageEscapeAction.Close);
         }

@@ -161,7 +161,7 @@ namespace InstallerWPFUI
         {
             try
             {
-                Process.Start(((CompleteButtonViewModel)sender).Command);
+                Process.Start(new ProcessStartInfo(((CompleteButtonViewModel)sender).Command) { UseShellExecute = true });
             }
             catch
             {
@@ -175,7 +175,7 @@ namespace InstallerWPFUI
         {
             try
             {
-                Process.Start(((CompleteButtonViewModel)sender).Command);
+                Process.Start(new ProcessStartInfo(((CompleteButtonViewModel)sender).Command) { UseShellExecute = true });
             }
             catch { }
         }
