@@ -14,7 +14,6 @@ namespace InstallerCore
         public string InstallState { get; set; }
         public bool IsCombined { get; set; }
         public bool IsRegistrationOnly { get; set; }
-        public bool IsRegistered { get; set; }
         public bool CanInstallRegistered { get; set; }
         public bool ShowProductsAsList { get; set; }
         public string WhatsNewLink { get; set; }
@@ -22,7 +21,6 @@ namespace InstallerCore
         public string OfflineInstallerLink { get; set; }
         public string GetStartedLink { get; set; }
         public string RegistrationInformation { get; set; }
-        public string RegistrationCode { get; set; }
         public string Destination { get; set; }
         public string[] IncompatibleNames { get; set; }
         public bool HasToolboxProblems { get; set; }
@@ -35,8 +33,6 @@ namespace InstallerCore
         public Dictionary<string, string> Demos { get; set; }
         public bool DemosChecked { get; set; }
         public bool SourcesChecked { get; set; }
-        public string Email { get; set; }
-        public string Password { get; set; }
         public ProductSettings[] Products { get; set; }
         public Dictionary<string, string> Eulas { get; set; }
 
@@ -50,10 +46,6 @@ namespace InstallerCore
             public string ImageName { get; set; }
             public bool IsSuite { get; set; }
             public string[] Childs { get; set; }
-            /// <summary>
-            /// Registered for the account.
-            /// </summary>
-            public bool Licensed { get; set; }
             public bool UncheckedByDefault { get; set; }
             /// <summary>
             /// The licence name, a key of Eulas; null for none.

@@ -1,7 +1,8 @@
 /*
  * A stand-in for the installer engine that loads this library (not the real engine). It answers
  * the wizard from core.json beside the program and, as a real engine does, calls the wizard back
- * from a worker thread for the calls that take time (login, pre-install check, install).
+ * from a worker thread for the calls that take time (login, pre-install check, install). It has no
+ * licence server behind it, so it refuses every login and registration code.
  */
 using System;
 using System.Collections.Generic;
@@ -18,9 +19,6 @@ namespace InstallerCore
         private readonly ITransferToUI ui;
         private readonly CoreSettings settings;
         private readonly List<string> log = new List<string>();
-        private string email = string.Empty;
-        private string password = string.Empty;
-        private bool loginValidated;
         private InstallType installType;
         private string[] products = new string[0];
 
@@ -31,8 +29,6 @@ namespace InstallerCore
             var options = new JsonSerializerOptions();
             options.PropertyNameCaseInsensitive = true;
             settings = JsonSerializer.Deserialize<CoreSettings>(json, options);
-            // A registered installation counts as validated until another login is set.
-            loginValidated = settings.IsRegistered;
         }
 
         public string GetInstallationCaption()
@@ -92,7 +88,7 @@ namespace InstallerCore
 
         public bool IsRegistered()
         {
-            return settings.IsRegistered;
+            return false;
         }
 
         public bool IsRegistrationOnly()
@@ -139,38 +135,35 @@ namespace InstallerCore
         }
 
         /// <summary>
-        /// A new login is not validated until ValidateLogin matches it.
+        /// Keeps nothing: only the e-mail goes to the log.
         /// </summary>
         public void SetLogin(string email, string password)
         {
-            this.email = email;
-            this.password = password;
-            loginValidated = false;
+            LogError("SetLogin: " + email);
         }
 
         public void GetLogin(out string email, out string password)
         {
-            email = settings.Email;
-            password = settings.Password;
+            email = string.Empty;
+            password = string.Empty;
         }
 
+        /// <summary>
+        /// No licence server stands behind the stand-in, so every login answers that the server
+        /// does not respond.
+        /// </summary>
         public void ValidateLogin()
         {
-            bool match = email == settings.Email && password == settings.Password;
             ThreadPool.QueueUserWorkItem(state =>
             {
                 Thread.Sleep(1000);
-                loginValidated = match;
-                ui.ValidateLoginResult(match ? LoginResult.Available : LoginResult.InvalidCredentials);
+                ui.ValidateLoginResult(LoginResult.ServerNotResponse);
             });
         }
 
         public bool ValidateRegistrationCode(string code)
         {
-            bool match = code == settings.RegistrationCode;
-            if (match)
-                loginValidated = true;
-            return match;
+            return false;
         }
 
         public void SetInstallType(InstallType installType)
@@ -270,8 +263,7 @@ namespace InstallerCore
         }
 
         /// <summary>
-        /// A product is registered only when it is licensed to the account and the login (or a
-        /// registered installation, or the registration code) is validated.
+        /// No product is registered: the stand-in installs trial products.
         /// </summary>
         public DxProduct[] GetProducts(bool isShowList)
         {
@@ -279,7 +271,7 @@ namespace InstallerCore
             var result = new List<DxProduct>();
             foreach (CoreSettings.ProductSettings p in settings.Products)
             {
-                var product = new DxProduct(p.Name, p.DisplayName, p.ImageName, p.Licensed && loginValidated, false, null, p.UncheckedByDefault);
+                var product = new DxProduct(p.Name, p.DisplayName, p.ImageName, false, false, null, p.UncheckedByDefault);
                 product.Description = p.Description;
                 product.Includes = p.Includes;
                 product.SortIndex = p.SortIndex;
