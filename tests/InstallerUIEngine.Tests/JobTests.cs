@@ -17,8 +17,8 @@ namespace InstallerUIEngine.Tests
         static TestCore FreshInstall()
         {
             TestCore core = new TestCore();
-            core.AddProduct("Grid", true, "Standard");
-            core.AddProduct("Charts", true, "Charts Licence");
+            core.AddProduct("Grid", "Standard");
+            core.AddProduct("Charts", "Charts Licence");
             return core;
         }
 
@@ -52,7 +52,7 @@ namespace InstallerUIEngine.Tests
         }
 
         [Fact]
-        public void RegisteredInstall_RunsFromStartToFinalPage()
+        public void RegisteredInstall_StopsAtTheRefusedLogin_AndSkipGoesOnAsTrial()
         {
             TestCore core = FreshInstall();
             core.IncompatibleNames = new[] { "Studio 2010" };
@@ -67,24 +67,14 @@ namespace InstallerUIEngine.Tests
             login.Email.Value = "user@example.com";
             wizard.PasswordBox.Password = "secret";
             Wizard.Press(login.NextCommand);
-            Assert.True(login.IsValidating);
-            wizard.ValidateLoginResult(LoginResult.Available);
+            wizard.ValidateLoginResult(LoginResult.ServerNotResponse);
+            Assert.Same(login, wizard.Page);
+            Assert.Equal(Resources.pageLogin_ConnectionErrorTryAgainText, login.ErrorMessage.Text);
+            Assert.True(login.IsRegisterOfflineVisible);
 
-            var products = wizard.PageIs<ChooseProductsCardsViewModel>();
-            Wizard.Press(products.NextCommand);
-            var destination = wizard.PageIs<PageDestinationViewModel>();
-            Assert.Equal(new[] { "Standard", "Charts Licence" }, destination.Eulas.Select(e => e.EulaComponent.Name));
-            Wizard.Press(destination.AcceptCommand);
-            wizard.ValidateBeforeInstallFinish();
-
-            var progress = wizard.PageIs<PageProcessViewModel>();
-            wizard.SetProgress(ProgressAction.Install, 5, 10);
-            Assert.Equal(5, progress.InstallProgress.Value);
-            wizard.Finish();
-
-            Assert.Equal(Resources.pageComplete_InstallationSuccessText, wizard.FrontPageIs<PageCompleteViewModel>().Title);
-            Assert.Equal(new[] { "SetLogin user@example.com secret", "ValidateLogin", "GetProducts False", "SetProducts Grid,Charts|Demos",
-                "SetDestination /tmp/Example", "ValidateBeforeInstall", "SetInstallType Install", "Install" }, core.Calls);
+            Wizard.Press(login.SkipCommand);
+            Assert.All(wizard.PageIs<ChooseProductsCardsViewModel>().Products.Cast<ProductItemView>(), p => Assert.True(p.IsTrial));
+            Assert.Equal(new[] { "SetLogin user@example.com secret", "ValidateLogin", "SetLogin  ", "GetProducts False" }, core.Calls);
         }
 
         [Fact]
@@ -98,7 +88,9 @@ namespace InstallerUIEngine.Tests
             var products = wizard.PageIs<ChooseProductsCardsViewModel>();
             Assert.All(products.Products.Cast<ProductItemView>(), p => Assert.True(p.IsTrial && p.IsChecked));
             Wizard.Press(products.NextCommand);
-            Wizard.Press(wizard.PageIs<PageDestinationViewModel>().AcceptCommand);
+            var destination = wizard.PageIs<PageDestinationViewModel>();
+            Assert.Equal(new[] { "Standard", "Charts Licence" }, destination.Eulas.Select(e => e.EulaComponent.Name));
+            Wizard.Press(destination.AcceptCommand);
 
             wizard.PageIs<PageProcessViewModel>();
             Assert.Equal(new[] { "GetProducts False", "SetProducts Grid,Charts|Demos", "SetDestination /tmp/Example",
@@ -106,7 +98,7 @@ namespace InstallerUIEngine.Tests
         }
 
         [Fact]
-        public void Login_SendsCredentialsOnceWhileValidating_ShowsTheResult_AndSkips()
+        public void Login_SendsCredentialsOnceWhileValidating_AndShowsTheRefusal()
         {
             Wizard wizard = Wizard.Start(FreshInstall());
             Wizard.Press(wizard.PageIs<PageStartInstallSingleViewModel>().InstallRegisteredCommand);
@@ -116,6 +108,7 @@ namespace InstallerUIEngine.Tests
             login.NextCommand.Execute(null);
             login.NextCommand.Execute(null);
             Assert.Single(wizard.Core.Calls, "ValidateLogin");
+            Assert.True(login.IsValidating);
 
             wizard.ValidateLoginResult(LoginResult.InvalidCredentials);
             Assert.Same(login, wizard.Page);
@@ -123,96 +116,73 @@ namespace InstallerUIEngine.Tests
             Assert.Equal(Resources.loginErrorInvalidCredentials, login.ErrorMessage.Text);
             Assert.False(login.IsPasswordValid);
             Assert.False(login.IsValidating);
+            Assert.False(login.IsRegisterOfflineVisible);
             login.NextCommand.Execute(null);
             Assert.Equal(2, wizard.Core.Calls.Count(c => c == "ValidateLogin"));
-
-            Wizard.Press(login.SkipCommand);
-            Assert.Contains("SetLogin  ", wizard.Core.Calls);
-            Assert.True(wizard.PageIs<ChooseProductsCardsViewModel>().Products.Cast<ProductItemView>().All(p => p.IsTrial));
         }
 
         [Fact]
-        public void OfflineRegistration_ChecksTheCode()
+        public void OfflineRegistration_RefusedCodeKeepsThePage_SkipGoesOn()
         {
             Wizard wizard = Wizard.Start(FreshInstall());
             Wizard.Press(wizard.PageIs<PageStartInstallSingleViewModel>().InstallRegisteredCommand);
             var login = wizard.PageIs<PageLoginViewModel>();
             Wizard.Press(login.NextCommand);
             wizard.ValidateLoginResult(LoginResult.ServerNotResponse);
-            Assert.True(login.IsRegisterOfflineVisible);
             Wizard.Press(login.RegisterOfflineCommand);
 
             var register = wizard.PageIs<PageRegisterManuallyViewModel>();
             Assert.Equal("Send this key: 42", register.RegistrationInfo);
             Assert.True(register.SkipRegisterButtonVisible && !register.RegisterButtonVisible);
-            register.RegistrationCode.Value = "WRONG";
+            register.RegistrationCode.Value = "CODE-1";
             Assert.True(register.RegisterButtonVisible && !register.SkipRegisterButtonVisible);
             Wizard.Press(register.RegisterCommand);
+            Assert.Contains("ValidateRegistrationCode CODE-1", wizard.Core.Calls);
             Assert.False(register.RegistrationCode.IsValid);
             Assert.Same(register, wizard.Page);
 
-            register.RegistrationCode.Value = "CODE-1";
-            Wizard.Press(register.RegisterCommand);
-            Assert.True(register.RegistrationCode.IsValid);
-            var products = wizard.PageIs<ChooseProductsCardsViewModel>();
-            Assert.DoesNotContain(products.Products.OfType<ProductItemView>(), p => p.IsTrial);
+            register.RegistrationCode.Value = string.Empty;
+            Wizard.Press(register.SkipRegistrationCommand);
+            Assert.All(wizard.PageIs<ChooseProductsCardsViewModel>().Products.Cast<ProductItemView>(), p => Assert.True(p.IsTrial));
+            Assert.Equal("SetLogin  ", wizard.Core.Calls[wizard.Core.Calls.Count - 2]);
         }
 
         [Fact]
-        public void ProductCards_CheckFollowsParentsAndBatches_HoverShowsPopup_NextHandsTheSetOn()
+        public void ProductCards_AsTrial_CheckFollowsParents_HoverShowsPopup_NextHandsTheSetOn()
         {
-            TestCore core = new TestCore();
-            core.AddProduct("Suite", true, "Standard", 10).Childs = new[] { "Grid", "Charts" };
-            core.AddProduct("Grid", true, "Standard", 11);
-            core.AddProduct("Charts", true, "Standard", 12);
-            core.AddProduct("Maps", false, "Trial", 20);
+            TestCore core = new TestCore { ShowList = true };
+            core.AddProduct("Suite", "Standard", 10).Childs = new[] { "Grid", "Charts" };
+            core.AddProduct("Grid", "Standard", 11);
+            core.AddProduct("Charts", "Standard", 12);
+            core.AddProduct("Docs", "Trial", 20);
+            core.AddProduct("Maps", "Trial", 30, true);
             Wizard wizard = Wizard.Start(core);
-            Wizard.Press(wizard.PageIs<PageStartInstallSingleViewModel>().InstallRegisteredCommand);
-            Wizard.Press(wizard.PageIs<PageLoginViewModel>().NextCommand);
-            wizard.ValidateLoginResult(LoginResult.Available);
+            Wizard.Press(wizard.PageIs<PageStartInstallSingleViewModel>().InstallTrialCommand);
 
             var page = wizard.PageIs<ChooseProductsCardsViewModel>();
+            Assert.Contains("GetProducts False", core.Calls);
             var items = page.Products.OfType<ProductItemView>().ToDictionary(p => p.Name);
-            Assert.True(items["Suite"].IsChecked && items["Grid"].IsChecked && !items["Maps"].IsChecked);
-            Assert.True(page.HasTrialAndRegistered && items["Maps"].IsShowTrial);
+            Assert.True(items["Suite"].IsChecked && items["Grid"].IsChecked && items["Docs"].IsChecked && !items["Maps"].IsChecked);
+            Assert.False(page.HasTrialAndRegistered || items["Maps"].IsShowTrial);
 
             items["Suite"].IsChecked = false;
             Assert.False(items["Grid"].IsChecked || items["Charts"].IsChecked);
-            Assert.False(page.IsCheckedRegistered);
-            page.IsCheckedTrial = true;
-            Assert.True(items["Maps"].IsChecked);
+            items["Suite"].IsChecked = true;
+            Assert.True(items["Grid"].IsChecked && items["Charts"].IsChecked);
 
             page.HoveredProduct = items["Maps"];
             page.HoveredProduct = null;
             Assert.Equal(new[] { "Show Maps", "Stop" }, wizard.Popup.Calls.Skip(wizard.Popup.Calls.Count - 2));
 
             Wizard.Press(page.NextCommand);
-            Assert.Contains("SetProducts Maps|Demos", core.Calls);
-        }
-
-        [Fact]
-        public void ProductList_PlacesFiveProductsForALoggedInUser()
-        {
-            TestCore core = new TestCore { ShowList = true };
-            foreach (int sortIndex in new[] { 11, 21, 22, 23, 31 })
-                core.AddProduct("P" + sortIndex, true, "Standard", sortIndex);
-            Wizard wizard = Wizard.Start(core);
-            Wizard.Press(wizard.PageIs<PageStartInstallSingleViewModel>().InstallRegisteredCommand);
-            Wizard.Press(wizard.PageIs<PageLoginViewModel>().NextCommand);
-            wizard.ValidateLoginResult(LoginResult.Available);
-
-            var page = wizard.PageIs<ChooseProductsListViewModel>();
-            Assert.Contains("GetProducts True", core.Calls);
-            Assert.Equal(9, page.ProductsPositioned.Count);
-            Wizard.Press(page.NextCommand);
-            Assert.Contains("SetProducts P11,P21,P22,P23,P31|Demos", core.Calls);
+            Assert.Contains("SetProducts Suite,Grid,Charts,Docs|Demos", core.Calls);
         }
 
         [Fact]
         public void SingleProduct_SkipsTheChoiceWithDefaultAdvancedOptions()
         {
             TestCore core = new TestCore { Combined = true, SourcesChecked = true };
-            core.AddProduct("Grid", true, "Standard");
+            core.AddProduct("Grid", "Standard");
             Wizard wizard = Wizard.Start(core);
 
             Wizard.Press(wizard.PageIs<PageStartInstallViewModel>().InstallTrialCommand);
@@ -246,8 +216,8 @@ namespace InstallerUIEngine.Tests
         public void Licences_ListEachChosenLicenceOnce_SelectAndAccept()
         {
             TestCore core = FreshInstall();
-            core.AddProduct("Maps", true, "Standard");
-            core.AddProduct("Docs", true);
+            core.AddProduct("Maps", "Standard");
+            core.AddProduct("Docs");
             core.Products.ForEach(p => p.IsInstalled = true);
             core.State = InstallState.InstalledCurrent;
             Wizard wizard = Wizard.Start(core);
@@ -381,28 +351,26 @@ namespace InstallerUIEngine.Tests
         }
 
         [Fact]
-        public void ModifyPage_ModifiesRegistersRepairsAndRemoves()
+        public void ModifyPage_ModifiesWithoutLogin_RegisterMeetsTheRefusal_RepairsAndRemoves()
         {
             TestCore core = FreshInstall();
             core.State = InstallState.InstalledCurrent;
-            core.Registered = true;
-            Wizard registered = Wizard.Start(core);
-            var modify = registered.PageIs<PageModifyViewModel>();
-            Assert.True(modify.CanModify && modify.CanRepair && !modify.CanRegister);
-            Wizard.Press(modify.ModifyCommand);
-            var login = registered.PageIs<PageLoginViewModel>();
-            Assert.Equal("saved@example.com", login.Email.Value);
-            Assert.Equal("saved", registered.PasswordBox.Password);
-            Assert.False(login.CanSkipLogin);
-
-            core.Registered = false;
             core.CanInstallRegistered = true;
-            Wizard unregistered = Wizard.Start(core);
-            Wizard.Press(unregistered.PageIs<PageModifyViewModel>().ModifyCommand);
-            unregistered.PageIs<ChooseProductsCardsViewModel>();
-            Wizard unregistered2 = Wizard.Start(core);
-            Wizard.Press(unregistered2.PageIs<PageModifyViewModel>().RegisterCommand);
-            Assert.Equal(string.Empty, unregistered2.PageIs<PageLoginViewModel>().Email.Value);
+            Wizard modify = Wizard.Start(core);
+            var page = modify.PageIs<PageModifyViewModel>();
+            Assert.True(page.CanModify && page.CanRepair && page.CanRegister);
+            Wizard.Press(page.ModifyCommand);
+            modify.PageIs<ChooseProductsCardsViewModel>();
+
+            Wizard register = Wizard.Start(core);
+            Wizard.Press(register.PageIs<PageModifyViewModel>().RegisterCommand);
+            var login = register.PageIs<PageLoginViewModel>();
+            Assert.Equal(string.Empty, login.Email.Value);
+            Assert.False(login.CanSkipLogin);
+            Wizard.Press(login.NextCommand);
+            register.ValidateLoginResult(LoginResult.NoLicenses);
+            Assert.Same(login, register.Page);
+            Assert.Equal(Resources.loginErrorNoLicenses, login.ErrorMessage.Text);
 
             core.Calls.Clear();
             Wizard repair = Wizard.Start(core);

@@ -70,6 +70,7 @@ namespace InstallerUIEngine.Tests
             suite.Childs = new[] { "Child" };
             var page = Cards(false, true, false, suite, Product("Child", false, 2), Product("Reg", true, 3), Product("Trial", false, 4));
             Assert.Equal("Suite,Reg,Demos", Checked(page));
+            Assert.True(page.HasTrialAndRegistered && page.Products.OfType<ProductItemView>().Single(p => p.Name == "Trial").IsShowTrial);
             Assert.True(page.IsCheckedRegistered);
             Assert.False(page.IsCheckedTrial);
 
@@ -106,6 +107,10 @@ namespace InstallerUIEngine.Tests
             Assert.True(items["Shared"].IsChecked);
         }
 
+        /// <summary>
+        /// The product list job's test: the list shows only to a logged-in user, so it is built
+        /// here through its controller.
+        /// </summary>
         [Fact]
         public void List_DropsSuitesAndPlacesGroupsWithSpacers()
         {

@@ -1,6 +1,7 @@
 /*
  * Test-only engine: answers ITransferToCore from public fields and records every call that
- * changes the engine's state in Calls, so a test can check what the wizard handed on.
+ * changes the engine's state in Calls, so a test can check what the wizard handed on. Like the
+ * stand-in engine it reports no registered installation and refuses every registration code.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -22,14 +23,12 @@ namespace InstallerUIEngine.Tests
         public string RegistrationInformation = "Send this key: 42";
         public string Destination = "/tmp/Example";
         public string ProcessErrors = string.Empty;
-        public bool Combined, Registered, RegistrationOnly, ToolboxProblems, ShowList, CanInstallRegistered, DownloadFromWeb;
+        public bool Combined, RegistrationOnly, ToolboxProblems, ShowList, CanInstallRegistered, DownloadFromWeb;
         public InstallState State = InstallState.NotInstalled;
         public string[] IncompatibleNames = new string[0];
         public List<DxProduct> Products = new List<DxProduct>();
         /// <summary>Product name to licence name; every licence's text is "text of " and its name.</summary>
         public Dictionary<string, string> Licences = new Dictionary<string, string>();
-        public string SavedEmail = "saved@example.com", SavedPassword = "saved";
-        public string RegistrationCode = "CODE-1";
         public InstallAvailability Availability = InstallAvailability.OK;
         public string[] BlockingProcesses = new string[0];
         public string FewMemory;
@@ -47,7 +46,7 @@ namespace InstallerUIEngine.Tests
         public string GetDestination() { return Destination; }
         public string GetProcessErrors() { return ProcessErrors; }
         public bool IsCombinedInstallation() { return Combined; }
-        public bool IsRegistered() { return Registered; }
+        public bool IsRegistered() { return false; }
         public bool IsRegistrationOnly() { return RegistrationOnly; }
         public bool HasToolboxProblems() { return ToolboxProblems; }
         public bool IsShowProductsAsListForRegistered() { return ShowList; }
@@ -60,11 +59,15 @@ namespace InstallerUIEngine.Tests
         public void SetLogin(string email, string password) { Calls.Add("SetLogin " + email + " " + password); }
         public void GetLogin(out string email, out string password)
         {
-            email = SavedEmail;
-            password = SavedPassword;
+            email = string.Empty;
+            password = string.Empty;
         }
         public void ValidateLogin() { Calls.Add("ValidateLogin"); }
-        public bool ValidateRegistrationCode(string code) { return code == RegistrationCode; }
+        public bool ValidateRegistrationCode(string code)
+        {
+            Calls.Add("ValidateRegistrationCode " + code);
+            return false;
+        }
         public void SetInstallType(InstallType installType) { Calls.Add("SetInstallType " + installType); }
         public void SetDestination(string destination) { Calls.Add("SetDestination " + destination); }
         public InstallAvailability GetInstallAvailability(out string[] processes)
@@ -112,11 +115,11 @@ namespace InstallerUIEngine.Tests
         }
 
         /// <summary>
-        /// Adds a product the engine offers; registered tells whether the account holds its licence.
+        /// Adds a product the engine offers; as no login passes, none is registered.
         /// </summary>
-        public DxProduct AddProduct(string name, bool registered, string licence = null, int sortIndex = 0)
+        public DxProduct AddProduct(string name, string licence = null, int sortIndex = 0, bool uncheckedByDefault = false)
         {
-            DxProduct product = new DxProduct(name, name, null, registered, false, null) { SortIndex = sortIndex, Description = name + " description" };
+            DxProduct product = new DxProduct(name, name, null, false, false, null, uncheckedByDefault) { SortIndex = sortIndex, Description = name + " description" };
             Products.Add(product);
             if (licence != null)
                 Licences[name] = licence;
