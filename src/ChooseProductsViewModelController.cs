@@ -72,8 +72,8 @@ namespace InstallerWPFUI
                 // An item counts as trial in trial mode or when its own product is unregistered.
                 // The trial badge shows only outside trial mode, for an unregistered product,
                 // while some product is registered.
-                productItem.IsTrial = isTrial || product.IsRegistered.Value == false;
-                productItem.IsShowTrial = isTrial == false && isRegistered && product.IsRegistered.Value == false;
+                productItem.IsTrial = isTrial || (product.IsRegistered == null || product.IsRegistered == false);
+                productItem.IsShowTrial = isTrial == false && isRegistered && (product.IsRegistered == null || product.IsRegistered == false);
 
                 productItem.SortIndex = product.SortIndex;
                 productItem.IsEnabled = isEnabled;

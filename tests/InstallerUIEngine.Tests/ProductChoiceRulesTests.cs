@@ -52,10 +52,12 @@ namespace InstallerUIEngine.Tests
         [Fact]
         public void Items_AreSortedWithUnindexedLast_AndDisabledOnesExplainWhy()
         {
-            var page = Cards(true, false, false, Product("NoIndex", true, 0), Product("Late", true, 30, installed: true), Product("Early", true, 10));
+            var page = Cards(true, false, false, Product("NoIndex", true, 0), Product("Late", true, 30, installed: true), Product("Early", true, 10),
+                new DxProduct("Unknown", "Unknown", null, null, false, null) { SortIndex = 40 });
 
             var items = page.Products.OfType<ProductItemView>().ToList();
-            Assert.Equal(new[] { "Early", "Late", "NoIndex" }, items.Select(p => p.Name));
+            Assert.Equal(new[] { "Early", "Late", "Unknown", "NoIndex" }, items.Select(p => p.Name));
+            Assert.True(items[2].IsTrial && items[2].IsShowTrial && !items[3].IsTrial);
             Assert.False(items[1].IsEnabled);
             Assert.Equal(Resources.pageChooserWebInstallAlreadyInstalledHint, items[1].DisabledMessage);
             Assert.True(items[0].IsEnabled);
