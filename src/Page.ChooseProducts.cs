@@ -225,6 +225,7 @@ namespace InstallerWPFUI {
 						}
 					}
 					EndUpdateProducts();
+					ProductCheckedChanged(null);
 				}
 				OnPropertyChanged("IsCheckedRegistered");
 				OnPropertyChanged("IsAnyChecked");
@@ -255,6 +256,7 @@ namespace InstallerWPFUI {
 						}
 					}
 					EndUpdateProducts();
+					ProductCheckedChanged(null);
 				}
 				OnPropertyChanged("IsCheckedTrial");
 				OnPropertyChanged("IsAnyChecked");

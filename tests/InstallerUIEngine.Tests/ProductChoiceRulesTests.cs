@@ -80,6 +80,7 @@ namespace InstallerUIEngine.Tests
             Assert.Equal("Suite,Child,Reg,Trial,Demos", Checked(page));
             page.IsCheckedRegistered = false;
             Assert.Equal("Trial,Demos", Checked(page));
+            Assert.False(page.IsCheckedTrial);
             page.IsCheckedTrial = false;
             Assert.Equal("Demos", Checked(page));
             Assert.False(page.NextCommand.CanExecute(null));
