@@ -9,6 +9,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Runtime.CompilerServices;
 using System.Timers;
 using InstallerUIEngine.Properties;
 namespace InstallerWPFUI
@@ -57,17 +58,19 @@ namespace InstallerWPFUI
 
         /// <summary>
         /// Runs on a thread-pool thread from the timer's Elapsed event; nothing is shown until some
-        /// bytes have arrived.
+        /// bytes have arrived, and nothing once they all have. It takes turns with SetProgress.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         protected void UpdateDownloadInfo()
         {
-            if (viewModel.DowloadProgress.Value == 0)
+            if (viewModel.DowloadProgress.Value == 0 || viewModel.DowloadProgress.Value == viewModel.DowloadProgress.MaxValue)
                 return;
             if (viewModel.DownloadInfo == currentDownloadInfoText)
                 ProcessCheckDownloadSpeed(viewModel.DowloadProgress.Value);
             viewModel.DownloadInfo = currentDownloadInfoText;
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public void SetProgress(ProgressAction action, int value, int maxValue)
         {
             // Download progress is ignored on a page built without a download.

@@ -7,6 +7,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Threading;
 using InstallerUIEngine.Properties;
 using InstallerWPFUI;
 using Xunit;
@@ -74,9 +75,19 @@ namespace InstallerUIEngine.Tests
         class ClockedProcessController : PageProcessViewModelController
         {
             public DateTime Now = new DateTime(2026, 1, 1);
+            public int HistoryDelay;
+            public bool HistoryOverlapped;
+            int inHistory;
             public ClockedProcessController(bool isDownload) : base(InstallType.Install, isDownload) { }
             protected override void StartUpdateDownloadInfo() { }
-            protected override void UpdateDownloadHistory(double newDownloadedValueMB, DateTime dateTime) { base.UpdateDownloadHistory(newDownloadedValueMB, Now); }
+            protected override void UpdateDownloadHistory(double newDownloadedValueMB, DateTime dateTime)
+            {
+                if (Interlocked.Increment(ref inHistory) > 1)
+                    HistoryOverlapped = true;
+                Thread.Sleep(HistoryDelay);
+                base.UpdateDownloadHistory(newDownloadedValueMB, Now);
+                Interlocked.Decrement(ref inHistory);
+            }
             public void Tick(int seconds)
             {
                 Now = Now.AddSeconds(seconds);
@@ -102,6 +113,14 @@ namespace InstallerUIEngine.Tests
             Assert.Equal("5 of 100MB, " + string.Format(CultureInfo.InstalledUICulture, "{0:0.00} MB/s", 3.0), page.DownloadInfo);
             controller.Tick(9);
             Assert.Equal("5 of 100MB, 307 kB/s", page.DownloadInfo);
+
+            // A timer tick and a new value record their samples one after the other.
+            controller.HistoryDelay = 200;
+            var tick = new Thread(() => controller.Tick(0));
+            tick.Start();
+            controller.SetProgress(ProgressAction.Download, 6 * MB, 100 * MB);
+            tick.Join();
+            Assert.False(controller.HistoryOverlapped);
 
             var installOnly = new ClockedProcessController(false);
             installOnly.GetViewNodel();
