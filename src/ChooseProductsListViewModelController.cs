@@ -114,7 +114,7 @@ namespace InstallerWPFUI
         /// <summary>
         /// Returns the indexes where a new product group starts. For example, SortIndex values 11,
         /// 21, 22, 23, 31 give [0, 1, 4]: 0 always, 1 where the run of 2x values begins, and 4 for
-        /// the product after that run, added because it is the last one.
+        /// the products after that run, added once they reach the last one.
         /// </summary>
         private List<int> GetGroupIndexes(List<DxProduct> sortedProducts)
         {
@@ -149,10 +149,10 @@ namespace InstallerWPFUI
                     {
                         isGroup = false;
                         firstIndex = index;
-                        if (index == sortedProducts.Count - 1)
-                        {
-                            groupIndexes.Add(firstIndex);
-                        }
+                    }
+                    if (firstIndex != 0 && index == sortedProducts.Count - 1)
+                    {
+                        groupIndexes.Add(firstIndex);
                     }
                 }
                 index++;
