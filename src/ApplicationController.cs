@@ -285,7 +285,7 @@ namespace InstallerWPFUI {
             viewModel.OnRegister += (s, e1) => {
                 if(coreService.ValidateRegistrationCode(viewModel.RegistrationCode.Value)) {
                     controller.SetRegisterCodeState(true);
-                    PrecessLoginSuccess();
+                    ProcessLoginSuccess();
                 } else controller.SetRegisterCodeState(false);
             };
             viewModel.OnSkipRegistration += (s, e1) => {
@@ -320,13 +320,13 @@ namespace InstallerWPFUI {
             object controller;
             if(viewModelControllerCollection.TryGetValue(mainWindowController.CurrentPageViewModel, out controller))
                 (controller as PageLoginViewModelController).SetValidationResult(result);
-            if(result == LoginResult.Available) PrecessLoginSuccess();
+            if(result == LoginResult.Available) ProcessLoginSuccess();
         }
         /// <summary>
         /// Marks the user as logged in. With no path chosen yet it starts the install at once;
         /// otherwise it moves on to product choice.
         /// </summary>
-        void PrecessLoginSuccess() {
+        void ProcessLoginSuccess() {
             isLoggedIn = true;
             if(installWay == InstallType.Unknown)
                 coreService.Install();
@@ -425,11 +425,11 @@ namespace InstallerWPFUI {
             };
             viewModel.OnRemove += (s, e) => {
                 installWay = InstallType.Remove;
-                RapairRemoveWithConfirm(InstallType.Remove);
+                RepairRemoveWithConfirm(InstallType.Remove);
             };
             viewModel.OnRepair += (s, e) => {
                 installWay = InstallType.Repair;
-                RapairRemoveWithConfirm(InstallType.Repair);
+                RepairRemoveWithConfirm(InstallType.Repair);
             };
             mainWindowController.ViewNextPage(viewModel);
         }
@@ -438,7 +438,7 @@ namespace InstallerWPFUI {
         /// Asks for confirmation as a front page. No only closes it; Yes closes it and calls
         /// TryInstall, which sends installWay to the core, so the caller must set installWay first.
         /// </summary>
-        void RapairRemoveWithConfirm(InstallType installType) {
+        void RepairRemoveWithConfirm(InstallType installType) {
             PageQuestionViewModel questionViewModel = new PageQuestionViewModel();
             if(installType == InstallType.Remove) questionViewModel.SetMessage(InstallerUIEngine.Properties.Resources.message_AscRemoveInstallation, (int)installType);
             if(installType == InstallType.Repair) questionViewModel.SetMessage(InstallerUIEngine.Properties.Resources.message_AscRepairInstallation, (int)installType);
@@ -459,10 +459,10 @@ namespace InstallerWPFUI {
         /// </summary>
         void TryInstall() {
             coreService.SetInstallType(installWay);
-            string[] pockesses;
-            InstallAvailability availability = coreService.GetInstallAvailability(out pockesses);
+            string[] processes;
+            InstallAvailability availability = coreService.GetInstallAvailability(out processes);
             if(availability == InstallAvailability.OK) StartInstall();
-            else if(availability == InstallAvailability.PreventProcesses) ViewPagePreventProcesses(pockesses);
+            else if(availability == InstallAvailability.PreventProcesses) ViewPagePreventProcesses(processes);
         }
         /// <summary>
         /// If the processes page is already current, only its list is refreshed, so repeated
@@ -502,7 +502,7 @@ namespace InstallerWPFUI {
         /// </summary>
         void ViewPageProcess() {
             pageProcessViewModelController = new PageProcessViewModelController(installWay, coreService.IsDownloadFromWeb());
-            PageProcessViewModel viewModel = pageProcessViewModelController.GetViewNodel();
+            PageProcessViewModel viewModel = pageProcessViewModelController.GetViewModel();
             viewModel.OnAbort += (s, e) => {
                 mainWindowController.TryClose();
             };

@@ -1,5 +1,5 @@
 /*
- * Drives the install progress page and builds the download line of text. GetViewNodel builds the
+ * Drives the install progress page and builds the download line of text. GetViewModel builds the
  * view model once and, when downloading, starts a one-second timer. SetProgress then feeds values
  * in, and each download value is recorded with its time to work out a speed. The timer republishes
  * the latest text; if no new value arrived since the last tick, it records the same value again so
@@ -41,7 +41,7 @@ namespace InstallerWPFUI
         /// <summary>
         /// Must be called before SetProgress, which reads the cached view model.
         /// </summary>
-        public PageProcessViewModel GetViewNodel()
+        public PageProcessViewModel GetViewModel()
         {
             if (viewModel != null)
                 return viewModel;

@@ -100,7 +100,7 @@ namespace InstallerUIEngine.Tests
         {
             const int MB = 1048576;
             var controller = new ClockedProcessController(true);
-            PageProcessViewModel page = controller.GetViewNodel();
+            PageProcessViewModel page = controller.GetViewModel();
 
             controller.SetProgress(ProgressAction.Download, 1 * MB, 100 * MB);
             controller.Now = controller.Now.AddSeconds(1);
@@ -123,9 +123,9 @@ namespace InstallerUIEngine.Tests
             Assert.False(controller.HistoryOverlapped);
 
             var installOnly = new ClockedProcessController(false);
-            installOnly.GetViewNodel();
+            installOnly.GetViewModel();
             installOnly.SetProgress(ProgressAction.Download, 1, 2);
-            Assert.False(installOnly.GetViewNodel().IsDownload);
+            Assert.False(installOnly.GetViewModel().IsDownload);
         }
 
         static PageCompleteViewModel Complete(InstallType type, ProcessErrorType error = ProcessErrorType.None, string warnings = "", bool hasAccount = true, params string[] demos)
