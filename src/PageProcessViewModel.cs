@@ -17,10 +17,10 @@ namespace InstallerWPFUI
         }
         #endregion
 
-        public ProgressViewModel DowloadProgress { get; private set; }
-        public PageProcessViewModel(ProgressViewModel installProgress, ProgressViewModel dowloadProgress)
+        public ProgressViewModel DownloadProgress { get; private set; }
+        public PageProcessViewModel(ProgressViewModel installProgress, ProgressViewModel downloadProgress)
         {
-            DowloadProgress = dowloadProgress;
+            DownloadProgress = downloadProgress;
             InstallProgress = installProgress;
         }
 
@@ -36,9 +36,9 @@ namespace InstallerWPFUI
 
         /// <summary>
         /// Download progress is null when no download takes place, so views check IsDownload before
-        /// using DowloadProgress.
+        /// using DownloadProgress.
         /// </summary>
-        public bool IsDownload { get { return DowloadProgress != null; } }
+        public bool IsDownload { get { return DownloadProgress != null; } }
 
         public ProgressViewModel InstallProgress { get; private set; }
     }

@@ -45,14 +45,14 @@ namespace InstallerWPFUI
         {
             if (viewModel != null)
                 return viewModel;
-            ProgressViewModel progressDownL = null;
+            ProgressViewModel progressDownload = null;
             ProgressViewModel progressInstall = new ProgressViewModel(GetInstallTitle(installType));
             if (isDownload)
             {
-                progressDownL = new ProgressViewModel(Resources.pageProcess_DownloadProcessText);
+                progressDownload = new ProgressViewModel(Resources.pageProcess_DownloadProcessText);
                 StartUpdateDownloadInfo();
             }
-            viewModel = new PageProcessViewModel(progressInstall, progressDownL);
+            viewModel = new PageProcessViewModel(progressInstall, progressDownload);
             return viewModel;
         }
 
@@ -63,10 +63,10 @@ namespace InstallerWPFUI
         [MethodImpl(MethodImplOptions.Synchronized)]
         protected void UpdateDownloadInfo()
         {
-            if (viewModel.DowloadProgress.Value == 0 || viewModel.DowloadProgress.Value == viewModel.DowloadProgress.MaxValue)
+            if (viewModel.DownloadProgress.Value == 0 || viewModel.DownloadProgress.Value == viewModel.DownloadProgress.MaxValue)
                 return;
             if (viewModel.DownloadInfo == currentDownloadInfoText)
-                ProcessCheckDownloadSpeed(viewModel.DowloadProgress.Value);
+                ProcessCheckDownloadSpeed(viewModel.DownloadProgress.Value);
             viewModel.DownloadInfo = currentDownloadInfoText;
         }
 
@@ -76,7 +76,7 @@ namespace InstallerWPFUI
             // Download progress is ignored on a page built without a download.
             if (action == ProgressAction.Download && !viewModel.IsDownload)
                 return;
-            ProgressViewModel progressViewModel = action == ProgressAction.Download ? viewModel.DowloadProgress : viewModel.InstallProgress;
+            ProgressViewModel progressViewModel = action == ProgressAction.Download ? viewModel.DownloadProgress : viewModel.InstallProgress;
             progressViewModel.MaxValue = maxValue;
             progressViewModel.Value = value;
 
@@ -121,11 +121,11 @@ namespace InstallerWPFUI
                 {
                     double msec = (lastCheckTimes[lastCheckTimes.Count - 1] - lastCheckTimes[i]).TotalMilliseconds;
                     double downloadSpeed = newDownloadedSize / msec * 1000;
-                    FillDownoloadInfo(downloadSpeed, viewModel.DowloadProgress.Value, viewModel.DowloadProgress.MaxValue);
+                    FillDownloadInfo(downloadSpeed, viewModel.DownloadProgress.Value, viewModel.DownloadProgress.MaxValue);
                     return;
                 }
             }
-            FillDownoloadInfo(0, viewModel.DowloadProgress.Value, viewModel.DowloadProgress.MaxValue);
+            FillDownloadInfo(0, viewModel.DownloadProgress.Value, viewModel.DownloadProgress.MaxValue);
         }
 
         protected virtual void UpdateDownloadHistory(double newDownloadedValueMB, DateTime dateTime)
@@ -134,7 +134,7 @@ namespace InstallerWPFUI
             lastCheckTimes.Add(dateTime);
         }
 
-        void FillDownoloadInfo(double downloadSpeedMB, double downloadedValueBytes, double downloadedMaxBytes)
+        void FillDownloadInfo(double downloadSpeedMB, double downloadedValueBytes, double downloadedMaxBytes)
         {
             string downloadSpeedText = downloadSpeedMB == 0 ? String.Empty : string.Format(", {0}", GetBandwidthText(downloadSpeedMB));
             // For 5242880 of 104857600 bytes this gives 5 of 100MB, and with a speed of 1.75 the
@@ -143,14 +143,14 @@ namespace InstallerWPFUI
             currentDownloadInfoText = string.Format("{0}{1}", downloadProgressText, downloadSpeedText);
         }
 
-        public static string GetBandwidthText(double Mbytes)
+        public static string GetBandwidthText(double megabytes)
         {
             // Below 0.9 MB/s the value is shown as whole kilobytes, so 0.5 gives 512 kB/s;
             // otherwise it is shown with two decimals, using the installed UI culture's separator.
-            if (Mbytes < 0.9)
-                return string.Format("{0:0} kB/s", Mbytes * 1024.0);
+            if (megabytes < 0.9)
+                return string.Format("{0:0} kB/s", megabytes * 1024.0);
             else
-                return string.Format(CultureInfo.InstalledUICulture, "{0:0.00} MB/s", Mbytes);
+                return string.Format(CultureInfo.InstalledUICulture, "{0:0.00} MB/s", megabytes);
         }
 
         string GetInstallTitle(InstallType installType)

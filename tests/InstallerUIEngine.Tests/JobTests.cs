@@ -291,7 +291,7 @@ namespace InstallerUIEngine.Tests
             Assert.Equal(Resources.pageProcess_InstallProcessText, progress.InstallProgress.Title);
             wizard.SetProgress(ProgressAction.Download, 100, 100);
             wizard.SetProgress(ProgressAction.Install, 3, 10);
-            Assert.Equal(100, progress.DowloadProgress.Value);
+            Assert.Equal(100, progress.DownloadProgress.Value);
             Assert.Equal(Resources.pageInstallProcess_ProgressCompleteText, progress.DownloadInfo);
             Assert.Equal(10, progress.InstallProgress.MaxValue);
 
