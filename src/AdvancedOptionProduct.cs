@@ -9,18 +9,18 @@ namespace InstallerWPFUI
 {
     public class AdvancedOptionProduct
     {
-        public AdvancedOptionProduct(string name, string displayName, bool isDefaultChecked, string tooltip = null, string toooltipURL = null)
+        public AdvancedOptionProduct(string name, string displayName, bool isDefaultChecked, string tooltip = null, string tooltipURL = null)
         {
             Name = name;
             DisplayName = displayName;
             Tooltip = tooltip;
-            ToooltipURL = toooltipURL;
+            TooltipURL = tooltipURL;
             IsDefaultChecked = isDefaultChecked;
         }
         public string Name { get; private set; }
         public string DisplayName { get; private set; }
         public string Tooltip { get; private set; }
-        public string ToooltipURL { get; private set; }
+        public string TooltipURL { get; private set; }
         public bool IsDefaultChecked { get; private set; }
     }
 }

@@ -233,7 +233,7 @@ namespace InstallerWPFUI
                 // A tooltip view model is made only when tooltip text is present; otherwise the
                 // tooltip is null.
                 TextWithLinksViewModel tooltip = string.IsNullOrEmpty(advancedOption.Tooltip) ?
-                    null : (new TextWithLinksViewModelController()).CreateViewModel(advancedOption.Tooltip, advancedOption.ToooltipURL);
+                    null : (new TextWithLinksViewModelController()).CreateViewModel(advancedOption.Tooltip, advancedOption.TooltipURL);
                 AdvancedOptionItemView advancedOptionItem = new AdvancedOptionItemView(advancedOption.Name, advancedOption.DisplayName, tooltip);
                 advancedOptionItem.IsChecked = advancedOption.IsDefaultChecked;
                 // Save implicit advanced option value

@@ -13,17 +13,17 @@ namespace InstallerWPFUI
 
     public class PageDestinationViewModel : PageEulaViewModel
     {
-        private StringValidationViewModel destinationVailidator;
-        public StringValidationViewModel DestinationVailidator
+        private StringValidationViewModel destinationValidator;
+        public StringValidationViewModel DestinationValidator
         {
             get
             {
-                return this.destinationVailidator;
+                return this.destinationValidator;
             }
             set
             {
-                this.destinationVailidator = value;
-                this.OnPropertyChanged("DestinationVailidator");
+                this.destinationValidator = value;
+                this.OnPropertyChanged("DestinationValidator");
             }
         }
 
@@ -35,11 +35,11 @@ namespace InstallerWPFUI
         {
             get
             {
-                return this.DestinationVailidator.Value;
+                return this.DestinationValidator.Value;
             }
             set
             {
-                this.DestinationVailidator.Value = value;
+                this.DestinationValidator.Value = value;
                 this.OnPropertyChanged("DestinationPath");
             }
         }
@@ -68,8 +68,8 @@ namespace InstallerWPFUI
         public PageDestinationViewModel(List<EulaComponent> eulas,  string destinationPath)
             : base(eulas)
         {
-            this.DestinationVailidator = new StringValidationViewModel(null);
-            this.DestinationVailidator.Value = destinationPath;
+            this.DestinationValidator = new StringValidationViewModel(null);
+            this.DestinationValidator.Value = destinationPath;
             // Validates the starting path so IsValid is correct before the first accept.
             this.CheckDestinationValid();
         }
@@ -84,8 +84,8 @@ namespace InstallerWPFUI
 
         private bool CheckDestinationValid()
         {
-            this.DestinationVailidator.IsValid = IsDirectoryValid(this.DestinationPath);
-            return this.DestinationVailidator.IsValid;
+            this.DestinationValidator.IsValid = IsDirectoryValid(this.DestinationPath);
+            return this.DestinationValidator.IsValid;
         }
 
         private bool IsDirectoryValid(string dir)
@@ -117,9 +117,9 @@ namespace InstallerWPFUI
                 return false;
             }
 
-            foreach (var incAbsPathChar in System.IO.Path.GetInvalidPathChars())
+            foreach (var invalidPathChar in System.IO.Path.GetInvalidPathChars())
             {
-                if (dir.Contains(incAbsPathChar))
+                if (dir.Contains(invalidPathChar))
                 {
                     return false;
                 }

@@ -200,14 +200,14 @@ namespace InstallerUIEngine.Tests
             Wizard.Press(wizard.PageIs<PageStartInstallSingleViewModel>().InstallTrialCommand);
             Wizard.Press(wizard.PageIs<ChooseProductsCardsViewModel>().NextCommand);
             var destination = wizard.PageIs<PageDestinationViewModel>();
-            Assert.False(destination.DestinationVailidator.IsValid);
+            Assert.False(destination.DestinationValidator.IsValid);
 
             Wizard.Press(destination.AcceptCommand);
             Assert.Same(destination, wizard.Page);
             destination.DestinationPath = "/opt/Example Components";
             Wizard.Press(destination.AcceptCommand);
 
-            Assert.True(destination.DestinationVailidator.IsValid);
+            Assert.True(destination.DestinationValidator.IsValid);
             Assert.Contains("SetDestination /opt/Example Components", core.Calls);
             wizard.PageIs<PageProcessViewModel>();
         }

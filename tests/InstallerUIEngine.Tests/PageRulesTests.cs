@@ -69,7 +69,7 @@ namespace InstallerUIEngine.Tests
             page.AcceptCommand.Execute(null);
 
             Assert.Equal(valid, accepted);
-            Assert.Equal(valid, page.DestinationVailidator.IsValid);
+            Assert.Equal(valid, page.DestinationValidator.IsValid);
         }
 
         class ClockedProcessController : PageProcessViewModelController
