@@ -110,22 +110,21 @@ namespace InstallerWPFUI
         {
             paragraph.Inlines.Clear();
             // Starts a newly chosen license at its top instead of at the old scroll offset.
-            this.ScroolToHome();
+            this.ScrollToHome();
 
             string text = viewModel.SelectedEula.Text;
 
-            System.Int32 needLenth = (text.Length >= firstPartLength) ? firstPartLength : text.Length;
-            String textPart1 = text.Substring(0, needLenth);
-            text = text.Remove(0, needLenth);
+            int shownLength = (text.Length >= firstPartLength) ? firstPartLength : text.Length;
+            String firstPart = text.Substring(0, shownLength);
+            text = text.Remove(0, shownLength);
 
-            paragraph.Inlines.Add(textPart1);
+            paragraph.Inlines.Add(firstPart);
 
             // Cancelling the old source before replacing it makes any pending tail from an earlier
             // selection skip its append.
             this.cancellationTokenSource.Cancel();
             this.cancellationTokenSource = new CancellationTokenSource();
-            TaskFactory fact = new TaskFactory();
-            fact.StartNew((t) =>
+            new TaskFactory().StartNew((t) =>
             {
                 System.Threading.Thread.Sleep(600);
                 this.Dispatcher.Invoke(new Action(() =>
@@ -138,11 +137,11 @@ namespace InstallerWPFUI
                     }
 
                     paragraph.Inlines.Add(text);
-                }), new object[] { });
+                }));
             }, this.cancellationTokenSource);
         }
 
-        void ScroolToHome()
+        void ScrollToHome()
         {
             ScrollViewer scrollViewer = this.FindScrollViewer(this.rtb);
             if (scrollViewer != null)
