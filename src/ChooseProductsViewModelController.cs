@@ -194,8 +194,8 @@ namespace InstallerWPFUI
                 }
                 else
                 {
-                    List<ProductItemView> checkedUnckeckedItem = productItems.Where(p => p.IsInstalled == false && p.IsCanModify == true && uncheckedByDefault.Contains(p.Name)).ToList();
-                    checkedItems.AddRange(checkedUnckeckedItem);
+                    List<ProductItemView> checkedUncheckedItems = productItems.Where(p => p.IsInstalled == false && p.IsCanModify == true && uncheckedByDefault.Contains(p.Name)).ToList();
+                    checkedItems.AddRange(checkedUncheckedItems);
                     return checkedItems;
                 }
             }

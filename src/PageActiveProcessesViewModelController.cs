@@ -17,7 +17,7 @@ namespace InstallerWPFUI
         {
             viewModel = new PageActiveProcessesViewModel();
             viewModel.IsLoading = false;
-            SetActiveProcessesImediately(processes);
+            SetActiveProcessesImmediately(processes);
         }
 
         public PageActiveProcessesViewModel ViewModel { get { return viewModel; } }
@@ -34,12 +34,12 @@ namespace InstallerWPFUI
             task.ContinueWith(t =>
             {
                 viewModel.IsLoading = false;
-                SetActiveProcessesImediately(t.Result);
+                SetActiveProcessesImmediately(t.Result);
             }, TaskScheduler.FromCurrentSynchronizationContext());
             task.Start();
         }
 
-        protected void SetActiveProcessesImediately(string[] processes)
+        protected void SetActiveProcessesImmediately(string[] processes)
         {
             // An empty array gives an empty string.
             viewModel.ActiveProcesses = String.Join(Environment.NewLine, processes);
@@ -48,9 +48,9 @@ namespace InstallerWPFUI
         Task<string[]> GetFakeLoadingTask(string[] processes)
         { 
 	        return  new Task<string[]>(o => {
-                string[] incomLines = o as string[];
+                string[] incomingLines = o as string[];
                 Thread.Sleep(700);
-                return incomLines;
+                return incomingLines;
             }, processes);
         }
     }

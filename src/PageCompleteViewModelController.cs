@@ -66,10 +66,10 @@ namespace InstallerWPFUI
             }
         }
 
-        string CreateTitle(InstallType installType, bool IsFailed, bool hasWarnings)
+        string CreateTitle(InstallType installType, bool isFailed, bool hasWarnings)
         {
             // Failure takes precedence over every install type.
-            if (IsFailed)
+            if (isFailed)
                 return Resources.pageComplete_InstallationFailed;
 
             switch (installType)
@@ -93,14 +93,14 @@ namespace InstallerWPFUI
             }
         }
 
-        string CreateAnnotation(bool hasAccaunt, bool hasDemos, bool isRemove)
+        string CreateAnnotation(bool hasAccount, bool hasDemos, bool isRemove)
         {
             if (isRemove)
                 return Resources.UninstallFinishMessage;
 
             // Removal ignores account and demos; otherwise four texts cover registered or trial,
             // each with or without demos.
-            if (hasAccaunt)
+            if (hasAccount)
             {
                 return hasDemos ? Resources.CompleteAnnotationRegisteredWithDemos : Resources.CompleteAnnotationRegisteredWithoutDemos;
             }

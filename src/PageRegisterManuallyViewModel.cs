@@ -16,7 +16,7 @@ namespace InstallerWPFUI
         StringValidationViewModel registrationCode;
         bool canSkipRegistration;
         bool registerButtonVisible;
-        bool skipRegiterButtonVisible;
+        bool skipRegisterButtonVisible;
         #region Skip command
         public event EventHandler OnSkipRegistration;
         /// <summary>
@@ -111,10 +111,10 @@ namespace InstallerWPFUI
 
         public bool SkipRegisterButtonVisible
         {
-            get { return skipRegiterButtonVisible; }
+            get { return skipRegisterButtonVisible; }
             set
             {
-                skipRegiterButtonVisible = value;
+                skipRegisterButtonVisible = value;
                 OnPropertyChanged("SkipRegisterButtonVisible");
             }
         }

@@ -10,9 +10,9 @@ namespace InstallerWPFUI
     public class PageRegisterManuallyViewModelController
     {
         PageRegisterManuallyViewModel viewModel;
-        public PageRegisterManuallyViewModelController(string regInfo, bool isMaySkip)
+        public PageRegisterManuallyViewModelController(string regInfo, bool canSkipRegistration)
         {
-            viewModel = new PageRegisterManuallyViewModel() { RegistrationInfo = regInfo, CanSkipRegistration = isMaySkip };
+            viewModel = new PageRegisterManuallyViewModel() { RegistrationInfo = regInfo, CanSkipRegistration = canSkipRegistration };
             viewModel.OnRegistrationCodeChanged += (s, e) => UpdateButtons(viewModel);
             UpdateButtons(viewModel);
         }

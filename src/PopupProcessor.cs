@@ -100,7 +100,7 @@ namespace InstallerWPFUI
 			popup = CreatePopup(out popupContent, out canvasMetering);
 			popupTimer = new DispatcherTimer();
 			popupTimer.Interval = TimeSpan.FromMilliseconds(popupInterval);
-			popupTimer.Tick += new EventHandler(pupupTimer_Elapsed);
+			popupTimer.Tick += new EventHandler(popupTimer_Elapsed);
 
 			// Render priority keeps the fade and move steps in step with screen updates.
 			contentTimer = new DispatcherTimer(DispatcherPriority.Render);
@@ -148,10 +148,10 @@ namespace InstallerWPFUI
 			{
 				StackPanel spProducts = new StackPanel();
 				spProducts.Orientation= Orientation.Horizontal;
-				StackPanel sp2User = new StackPanel();
-				sp2User.Margin = new Thickness(0, 0, 16, 0);
-				StackPanel sp3User = new StackPanel();
-				sp3User.Margin = new Thickness(16, 0, 0, 0);
+				StackPanel spLeftColumn = new StackPanel();
+				spLeftColumn.Margin = new Thickness(0, 0, 16, 0);
+				StackPanel spRightColumn = new StackPanel();
+				spRightColumn.Margin = new Thickness(16, 0, 0, 0);
 
 				tb.Visibility = Visibility.Visible;
 					
@@ -161,13 +161,13 @@ namespace InstallerWPFUI
 				int centerIndex = includes.Length / 2;
 				for (int i = 0; i < includes.Length; i++)
 				{
-					StackPanel spUser = (i <= centerIndex) ? sp2User : sp3User;
+					StackPanel spColumn = (i <= centerIndex) ? spLeftColumn : spRightColumn;
 					TextBlock tbProduct = new TextBlock(new Run(includes[i]));
-					spUser.Children.Add(tbProduct);
+					spColumn.Children.Add(tbProduct);
 				}
 
-				spProducts.Children.Add(sp2User);
-				spProducts.Children.Add(sp3User);
+				spProducts.Children.Add(spLeftColumn);
+				spProducts.Children.Add(spRightColumn);
 				sp.Children.Add(spProducts);
 				grid.Children.Add(sp);
 				Grid.SetRow(sp, 2);
@@ -434,7 +434,7 @@ namespace InstallerWPFUI
 		/// <summary>
 		/// Used as a one-shot: it stops first, then opens or closes depending on onStartShow.
 		/// </summary>
-		private void pupupTimer_Elapsed(object sender, EventArgs e)
+		private void popupTimer_Elapsed(object sender, EventArgs e)
 		{
 			popupTimer.Stop();
             if (onStartShow)
