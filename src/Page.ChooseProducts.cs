@@ -69,12 +69,11 @@ namespace InstallerWPFUI {
 		/// Product names come only from checked ProductItemView entries, in list order.
 		/// </summary>
 		public ProductsSet GetProductsSet() {
-			var filtered = Products.ToList();
-			var filtered1 = filtered.FindAll(p => {
+			var checkedItems = Products.ToList().FindAll(p => {
 				var item = p as ProductItemView;
 				return item != null && item.IsChecked;
 			});
-			var products = filtered1.ConvertAll(p => ((ProductItemView)p).Name);
+			var products = checkedItems.ConvertAll(p => ((ProductItemView)p).Name);
 			var advancedOptions = new List<string>();
 			foreach(var info in AdvancedOptions) {
 				var product = FindAdvancedOptionProduct(info.Name);
@@ -99,13 +98,12 @@ namespace InstallerWPFUI {
 				});
 				if(!isAnyInstalled)
 					return false;
-				bool res = Products.All(p => {
+				return Products.All(p => {
 					var item = p as ProductItemViewBase;
 					if(item == null)
 						return true;
 					return item.IsChecked == item.IsInstalled || (!item.IsEnabled && !item.IsChecked);
 				});
-				return res;
 			}
 		}
 
@@ -182,11 +180,10 @@ namespace InstallerWPFUI {
 		/// </summary>
 		public bool IsAnyChecked {
 			get {
-				var result = Products.ToList().Any(p => {
+				return Products.ToList().Any(p => {
 					var item = p as ProductItemView;
 					return item != null && item.IsChecked && item.IsEnabled;
 				});
-				return result;
 			}
 		}
 		/// <summary>
