@@ -440,8 +440,8 @@ namespace InstallerWPFUI {
         /// </summary>
         void RepairRemoveWithConfirm(InstallType installType) {
             PageQuestionViewModel questionViewModel = new PageQuestionViewModel();
-            if(installType == InstallType.Remove) questionViewModel.SetMessage(InstallerUIEngine.Properties.Resources.message_AscRemoveInstallation, (int)installType);
-            if(installType == InstallType.Repair) questionViewModel.SetMessage(InstallerUIEngine.Properties.Resources.message_AscRepairInstallation, (int)installType);
+            if(installType == InstallType.Remove) questionViewModel.SetMessage(InstallerUIEngine.Properties.Resources.message_AskRemoveInstallation, (int)installType);
+            if(installType == InstallType.Repair) questionViewModel.SetMessage(InstallerUIEngine.Properties.Resources.message_AskRepairInstallation, (int)installType);
             questionViewModel.OnNo += (ss, ee) => {
                 mainWindowController.HideFrontPage();
             };

@@ -137,7 +137,7 @@ namespace InstallerWPFUI {
         PageQuestionViewModel GetViewModelConfirmExit() {
             if(viewModelConfirmExit == null) {
                 viewModelConfirmExit = new PageQuestionViewModel();
-                viewModelConfirmExit.SetMessage(InstallerUIEngine.Properties.Resources.message_AscExit, 2);
+                viewModelConfirmExit.SetMessage(InstallerUIEngine.Properties.Resources.message_AskExit, 2);
                 viewModelConfirmExit.OnNo += (s, ee) => {
                     CancelClose();
                 };

@@ -114,7 +114,7 @@ namespace InstallerWPFUI
             // gives just these two buttons.
             List<CompleteButtonViewModel> result = new List<CompleteButtonViewModel>();
 
-            string hint = hasAccount ? Resources.pageComplete_supportLinkRegisteredHint : Resources.pageComplete_supportLinkTrialdHint;
+            string hint = hasAccount ? Resources.pageComplete_supportLinkRegisteredHint : Resources.pageComplete_supportLinkTrialHint;
             var caption = hasAccount ? Resources.pageComplete_supportLinkRegister : Resources.pageComplete_supportLinkTrial;
             CompleteButtonViewModel supportButton = new CompleteButtonViewModel(caption, "SupportCenter", hint, Resources.pageComplete_supportLinkURL);
             supportButton.OnClick += ButtonLink_OnClick;

@@ -49,7 +49,7 @@ namespace InstallerWPFUI
                 switch (currentLoginResult)
                 {
                     case LoginResult.AccountDisabled:
-                        ViewModel.ErrorMessage = textWithLinksViewModelController.CreateViewModel(Resources.loginErrorAccauntDisabled, Resources.emailClientServices);
+                        ViewModel.ErrorMessage = textWithLinksViewModelController.CreateViewModel(Resources.loginErrorAccountDisabled, Resources.emailClientServices);
                         break;
 
                     case LoginResult.GeneralError:

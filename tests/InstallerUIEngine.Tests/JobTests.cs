@@ -297,7 +297,7 @@ namespace InstallerUIEngine.Tests
 
             Wizard.Press(progress.AbortCommand);
             var question = wizard.FrontPageIs<PageQuestionViewModel>();
-            Assert.Equal(Resources.message_AscExit, question.Message);
+            Assert.Equal(Resources.message_AskExit, question.Message);
             Wizard.Press(question.YesCommand);
             Assert.Equal("Finish", core.Calls.Last());
         }
@@ -375,12 +375,12 @@ namespace InstallerUIEngine.Tests
             core.Calls.Clear();
             Wizard repair = Wizard.Start(core);
             Wizard.Press(repair.PageIs<PageModifyViewModel>().RepairCommand);
-            Assert.Equal(Resources.message_AscRepairInstallation, repair.FrontPageIs<PageQuestionViewModel>().Message);
+            Assert.Equal(Resources.message_AskRepairInstallation, repair.FrontPageIs<PageQuestionViewModel>().Message);
             Wizard.Press(repair.FrontPageIs<PageQuestionViewModel>().NoCommand);
             Assert.Null(repair.FrontPage);
             Assert.Empty(core.Calls);
             Wizard.Press(repair.PageIs<PageModifyViewModel>().RemoveCommand);
-            Assert.Equal(Resources.message_AscRemoveInstallation, repair.FrontPageIs<PageQuestionViewModel>().Message);
+            Assert.Equal(Resources.message_AskRemoveInstallation, repair.FrontPageIs<PageQuestionViewModel>().Message);
             Wizard.Press(repair.FrontPageIs<PageQuestionViewModel>().YesCommand);
             Assert.Equal(new[] { "SetInstallType Remove", "Install" }, core.Calls);
             Assert.Equal(Resources.pageProcess_RemoveProcessText, repair.PageIs<PageProcessViewModel>().InstallProgress.Title);
@@ -440,7 +440,7 @@ namespace InstallerUIEngine.Tests
             Assert.Equal(ShowPageAnimation.Right, window.CurrentAnimation);
 
             Wizard.Press(window.CancelCommand);
-            Assert.Equal(Resources.message_AscExit, wizard.FrontPageIs<PageQuestionViewModel>().Message);
+            Assert.Equal(Resources.message_AskExit, wizard.FrontPageIs<PageQuestionViewModel>().Message);
             Wizard.Press(window.CancelCommand);
             Assert.Null(wizard.FrontPage);
 

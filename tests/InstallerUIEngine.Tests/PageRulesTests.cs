@@ -17,7 +17,7 @@ namespace InstallerUIEngine.Tests
     public class PageRulesTests
     {
         [Theory]
-        [InlineData(LoginResult.AccountDisabled, "loginErrorAccauntDisabled", "emailClientServices", true, false)]
+        [InlineData(LoginResult.AccountDisabled, "loginErrorAccountDisabled", "emailClientServices", true, false)]
         [InlineData(LoginResult.GeneralError, "loginErrorGeneral", "emailSupportTeam", true, false)]
         [InlineData(LoginResult.InvalidCredentials, "loginErrorInvalidCredentials", "emailSupportTeam", false, false)]
         [InlineData(LoginResult.NoLicenses, "loginErrorNoLicenses", "emailClientServices", true, false)]
