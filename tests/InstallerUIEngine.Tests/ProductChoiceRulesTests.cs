@@ -111,7 +111,7 @@ namespace InstallerUIEngine.Tests
         }
 
         /// <summary>
-        /// The product list job's test: the list shows only to a logged-in user, so it is built
+        /// The product list path's test: the list shows only to a logged-in user, so it is built
         /// here through its controller.
         /// </summary>
         [Fact]

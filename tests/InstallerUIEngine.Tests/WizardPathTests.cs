@@ -1,7 +1,7 @@
 /*
- * One short test a job of the wizard, driven through ApplicationController as the host joins it:
- * the user's clicks are the view models' commands, the engine's answers ApplicationController's
- * public calls.
+ * One short test for each path through the wizard, driven through ApplicationController as the
+ * host joins it: the user's clicks are the view models' commands, the engine's answers
+ * ApplicationController's public calls.
  */
 using System;
 using System.Linq;
@@ -12,7 +12,7 @@ using Xunit;
 
 namespace InstallerUIEngine.Tests
 {
-    public class JobTests
+    public class WizardPathTests
     {
         static TestCore FreshInstall()
         {
